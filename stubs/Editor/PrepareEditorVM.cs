@@ -1,4 +1,5 @@
 // Stand-in for the editor program: the slide being edited and the page being shown.
+using System;
 using System.Collections.Generic;
 using System.Windows;
 
@@ -17,10 +18,15 @@ namespace DalviTra
         /// The slide's canvas, which pointer positions are measured against.
         /// </summary>
         public IInputElement PrepareEditorCaptureContent { get; set; }
+        /// <summary>
+        /// Raised for each shape added, so the window loads it into a view.
+        /// </summary>
+        public event Action<Shape> ShapeAdded;
 
         public void AddNewShape(Shape shape)
         {
             Slide.shapes.Add(shape);
+            ShapeAdded?.Invoke(shape);
         }
 
         public void AddAction(ActionType action)
