@@ -77,9 +77,8 @@ namespace DalviTra
         public static void GetScratchCardShape(ScratchCardTemplate data, Action<Shape> finish = null)
         {
              Shape shape = Shape.BlankShape(ShapeType.ScratchCard);
-            // Centres the rect on the origin. Note that the first offset uses the height and the
-            // second uses the width. For a 338x279 template this gives (-139, -169).
-            shape.shapeStyle.SetRect((-data.height / 2), (-data.width / 2), data.width, data.height);
+            // Centres the rect on the origin. For a 338x279 template this gives (-169, -139).
+            shape.shapeStyle.SetRect((-data.width / 2), (-data.height / 2), data.width, data.height);
             shape.TextRange.FontName = "微软雅黑";
             shape.TextRange.Bold = true;
             shape.TextRange.FontSize = 30;
@@ -136,7 +135,7 @@ namespace DalviTra
                         // instead of stacking exactly.
                         if (ShapesEditParams.PrepareEditorVM.Slide.shapes.Count != 0)
                         {
-                            var oldCard = ShapesEditParams.PrepareEditorVM.Slide.shapes.FirstOrDefault(e => e.shapeStyle.X == (-data.height / 2) && e.shapeStyle.Y == (-data.width / 2));
+                            var oldCard = ShapesEditParams.PrepareEditorVM.Slide.shapes.FirstOrDefault(e => e.shapeStyle.X == (-data.width / 2) && e.shapeStyle.Y == (-data.height / 2));
                             if(oldCard!=null)
                             {
                                 var lastOne = ShapesEditParams.PrepareEditorVM.Slide.shapes?.Last();

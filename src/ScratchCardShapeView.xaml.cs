@@ -216,11 +216,11 @@ namespace DalviTra
 
         private void TextBox_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            // This only shows a tip once more than 14 characters exist. The input is not marked
-            // handled, so the typed character is still accepted.
-            if ((sender as TextBox).Text.Length > 14)
+            // At 14 characters the tip shows and the typed character is refused.
+            if ((sender as TextBox).Text.Length >= 14)
             {
                 TipManager.Tips("最多输入14字");
+                e.Handled = true;
                 return;
             }
         }
