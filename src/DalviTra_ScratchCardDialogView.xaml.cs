@@ -21,5 +21,17 @@ namespace DalviTra
          // scroll viewer.
          e.Handled = true;
         }
+
+        /// <summary>
+        /// Only a chosen category is written to the view model: its setter throws on null, which
+        /// the combo box would write when its selection is cleared.
+        /// </summary>
+        private void ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (e.AddedItems.Count > 0)
+            {
+                ScratchCardDialogVM.Instance.SelectScratchCardType = (ScratchCardType)e.AddedItems[0];
+            }
+        }
     }
 }
