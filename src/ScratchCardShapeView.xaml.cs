@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -22,7 +21,7 @@ namespace DalviTra
         /// </summary>
         PathGeometry ScratchGeometry = new PathGeometry();
         string lastFocusText = "";
-        Point lastMovePoint;
+        Point mouseDownPoint;
         bool isDragingStart;
         bool isDraged;
         /// <summary>
@@ -46,7 +45,7 @@ namespace DalviTra
         public ScratchCardShapeView()
         {
             InitializeComponent();
-            this.Loaded += (e, w) =>
+            this.Loaded += (sender, e) =>
             {
                 ReSetPageBoard();
             };
@@ -62,9 +61,9 @@ namespace DalviTra
         /// </summary>
         private void ReSetClipBoard()
         {
-            var TransparentBackGround = new RectangleGeometry();
-            TransparentBackGround.Rect = new Rect(0, 0, ScratchArea.ActualWidth, ScratchArea.ActualHeight);
-            ScratchGeometry = Geometry.Combine(ScratchGeometry, TransparentBackGround, GeometryCombineMode.Union, null) as PathGeometry;
+            var areaRect = new RectangleGeometry();
+            areaRect.Rect = new Rect(0, 0, ScratchArea.ActualWidth, ScratchArea.ActualHeight);
+            ScratchGeometry = Geometry.Combine(ScratchGeometry, areaRect, GeometryCombineMode.Union, null);
             ScratchArea.Clip = ScratchGeometry;
         }
         /// <summary>
@@ -135,8 +134,7 @@ namespace DalviTra
             // released.
             if (e.LeftButton == MouseButtonState.Pressed && isDragingStart)
             {
-                var EnterPoint = e.GetPosition(ShapesEditParams.PrepareEditorVM.PrepareEditorCaptureContent);
-                var DownPoint = lastMovePoint;
+                var movePoint = e.GetPosition(ShapesEditParams.PrepareEditorVM.PrepareEditorCaptureContent);
 
                 if (!ScratchArea.IsMouseCaptured)
                 {
@@ -144,7 +142,7 @@ namespace DalviTra
                     // leaves the area.
                     ScratchArea.CaptureMouse();
                 }
-                if (!(EnterPoint.X == DownPoint.X && EnterPoint.Y == DownPoint.Y))
+                if (!(movePoint.X == mouseDownPoint.X && movePoint.Y == mouseDownPoint.Y))
                 {
                     isDraged = true;
                 }
@@ -156,7 +154,7 @@ namespace DalviTra
                     // centred on the pointer in area coordinates.
                     ellipse.RadiusX = 50;
                     ellipse.RadiusY = 50;
-                    ScratchGeometry = Geometry.Combine(ScratchGeometry, ellipse, GeometryCombineMode.Exclude, null) as PathGeometry;
+                    ScratchGeometry = Geometry.Combine(ScratchGeometry, ellipse, GeometryCombineMode.Exclude, null);
                     ScratchArea.Clip = ScratchGeometry;
                 }
             }
@@ -195,7 +193,7 @@ namespace DalviTra
             // collapses the overlay and broadcasts a reveal of the whole cover.
             if (e.ClickCount==1&&ifPlayingState)
             {
-                lastMovePoint = e.GetPosition(ShapesEditParams.PrepareEditorVM.PrepareEditorCaptureContent);
+                mouseDownPoint = e.GetPosition(ShapesEditParams.PrepareEditorVM.PrepareEditorCaptureContent);
                 isDragingStart = true;
             }
             if (e.ClickCount == 2&& PageManager.Instance.CurrentPage == PageType.PREPARE_PLAY)
@@ -232,7 +230,7 @@ namespace DalviTra
         /// Only timing is checked, and preTouchPoint is not compared. After a reveal, the latest
         /// tap becomes the new reference time.
         /// </summary>
-        private void Grid_TouchDown(object sender, TouchEventArgs e)
+        private void ScratchArea_TouchDown(object sender, TouchEventArgs e)
         {
             if (preTouchTime == DateTime.MinValue)
             {
@@ -241,9 +239,8 @@ namespace DalviTra
             }
             else
             {
-                var nowPosition = e.GetTouchPoint(sender as IInputElement).Position;
                 nowTouchTime = DateTime.Now;
-                Console.WriteLine(string.Format("{0}", Math.Abs((preTouchTime - nowTouchTime).TotalMilliseconds)));
+                Console.WriteLine(Math.Abs((preTouchTime - nowTouchTime).TotalMilliseconds));
                 if (Math.Abs((preTouchTime - nowTouchTime).TotalMilliseconds)<300)
                 {
                     if(PageManager.Instance.CurrentPage == PageType.PREPARE_PLAY)
