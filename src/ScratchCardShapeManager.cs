@@ -85,34 +85,34 @@ namespace DalviTra
             // The text colour is fixed here. The editTextColor value is carried separately in the
             // extension style.
             shape.TextRange.FontColor = data.textColor; 
-            HttpDownloadHelper.DownloadFileToPresentation(data.back_image, (imageName, ifDownSuccess) =>
+            HttpDownloadHelper.DownloadFileToPresentation(data.back_image, (backImageName, ifBackDownSuccess) =>
             {
-                if (ifDownSuccess)
+                if (ifBackDownSuccess)
                 {
                     // The template now holds the local file name instead of the URL. This is why
                     // the dialog passes in a deep copy: the shared gallery entries keep their
                     // URLs.
-                    data.back_image = imageName;
+                    data.back_image = backImageName;
                 }
                 else
                 {
                     return;
                 }
-                HttpDownloadHelper.DownloadFileToPresentation(data.editback_image, (imageName1, ifDownSuccess1) =>
+                HttpDownloadHelper.DownloadFileToPresentation(data.editback_image, (editbackImageName, ifEditbackDownSuccess) =>
                 {
-                    if (ifDownSuccess1)
+                    if (ifEditbackDownSuccess)
                     {
-                        data.editback_image = imageName1;
+                        data.editback_image = editbackImageName;
                     }
                     else
                     {
                         return;
                     }
-                    HttpDownloadHelper.DownloadFileToPresentation(data.scratchback_image, (imageName2, ifDownSuccess2) =>
+                    HttpDownloadHelper.DownloadFileToPresentation(data.scratchback_image, (scratchbackImageName, ifScratchbackDownSuccess) =>
                     {
-                        if (ifDownSuccess2)
+                        if (ifScratchbackDownSuccess)
                         {
-                            data.scratchback_image = imageName2;
+                            data.scratchback_image = scratchbackImageName;
                         }
                         else
                         {
