@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight.Command;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
-using System.Windows.Threading;
 
 namespace DalviTra
 {
@@ -201,10 +200,8 @@ namespace DalviTra
                 return;
             }
             List<ScratchCardType> list = new List<ScratchCardType>();
-            var c1 = new ScratchCardType { id = 1, name = "卡通" };
-            var c2 = new ScratchCardType { id = 2, name = "经典" };
-            list.Add(c1);
-            list.Add(c2);
+            list.Add(new ScratchCardType { id = 1, name = "卡通" });
+            list.Add(new ScratchCardType { id = 2, name = "经典" });
             ScratchCardTypeDataItem = new ObservableCollection<ScratchCardType>(list);
         }
         /// <summary>
