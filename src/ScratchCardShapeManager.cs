@@ -71,8 +71,8 @@ namespace DalviTra
         }
         /// <summary>
         /// Builds a scratch-card shape from a template. The three images are downloaded one after
-        /// another, each only after the previous one succeeds. If any download fails, the chain
-        /// stops and finish is never called, so the caller gets no shape and no error.
+        /// another, each only after the previous one succeeds. If any download fails, the author
+        /// gets a tip and the chain stops: finish is not called and no shape is inserted.
         /// </summary>
         public static void GetScratchCardShape(ScratchCardTemplate data, Action<Shape> finish = null)
         {
@@ -96,6 +96,7 @@ namespace DalviTra
                 }
                 else
                 {
+                    TipManager.Tips("卡片图片下载失败");
                     return;
                 }
                 HttpDownloadHelper.DownloadFileToPresentation(data.editback_image, (editbackImageName, ifEditbackDownSuccess) =>
@@ -106,6 +107,7 @@ namespace DalviTra
                     }
                     else
                     {
+                        TipManager.Tips("卡片图片下载失败");
                         return;
                     }
                     HttpDownloadHelper.DownloadFileToPresentation(data.scratchback_image, (scratchbackImageName, ifScratchbackDownSuccess) =>
@@ -116,6 +118,7 @@ namespace DalviTra
                         }
                         else
                         {
+                            TipManager.Tips("卡片图片下载失败");
                             return;
                         }
                          ScratchCardExtStyle ext = new ScratchCardExtStyle();
